@@ -7,8 +7,10 @@
  * banner text and positions, and ExportLayout carries margins, sizes and a page count for a
  * format.
  */
+using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.IO;
 using System.Runtime.CompilerServices;
@@ -81,6 +83,196 @@ public class ExportForm : Form
     {
         get { return keyToUse; }
         set { keyToUse = value; }
+    }
+
+    public ExportForm()
+    {
+        InitializeComponent();
+    }
+
+    private void mode_CheckedChanged(object sender, EventArgs e)
+    {
+        modeLocalPanel.Enabled = modeLocal.Checked;
+        modeGlobalPanel.Enabled = modeGlobal.Checked;
+    }
+
+    private void btnLocalBrowse_Click(object sender, EventArgs e)
+    {
+        string folder = BrowseFolder();
+        if (folder != null)
+            ExportPath = folder;
+    }
+
+    private void buttonPrivateDomainBrowse_Click(object sender, EventArgs e)
+    {
+        string folder = BrowseFolder();
+        if (folder != null)
+            txtPrivateDomain.Text = folder;
+    }
+
+    private string BrowseFolder()
+    {
+        using (FolderBrowserDialog dialog = new FolderBrowserDialog())
+            return dialog.ShowDialog(this) == DialogResult.OK ? dialog.SelectedPath : null;
+    }
+
+    private void InitializeComponent()
+    {
+        this.components = new Container();
+        this.panel1 = new Panel();
+        this.label2 = new Label();
+        this.modeLocal = new RadioButton();
+        this.modeGlobal = new RadioButton();
+        this.modeLocalPanel = new Panel();
+        this.label3 = new Label();
+        this.treeViewMail = new TreeView();
+        this.panel3 = new Panel();
+        this.label4 = new Label();
+        this.btnLocalBrowse = new Button();
+        this.modeGlobalPanel = new Panel();
+        this.label5 = new Label();
+        this.panel2 = new Panel();
+        this.txtPrivateDomain = new TextBox();
+        this.buttonPrivateDomainBrowse = new Button();
+        this.panel5 = new Panel();
+        this.label6 = new Label();
+        this.rbModeNildcream = new RadioButton();
+        this.radioButton1 = new RadioButton();
+        this.radioButton2 = new RadioButton();
+        this.radioButton3 = new RadioButton();
+        this.progressPanel = new Panel();
+        this.panel13 = new Panel();
+        this.progressBar = new ProgressBar();
+        this.statusLabel = new Label();
+        this.panel6 = new Panel();
+        this.label7 = new Label();
+        this.worker = new BackgroundWorker();
+        this.SuspendLayout();
+        // panel1: the Local and Global mode choice
+        this.panel1.Controls.Add(this.modeGlobal);
+        this.panel1.Controls.Add(this.modeLocal);
+        this.panel1.Controls.Add(this.label2);
+        this.panel1.Dock = DockStyle.Top;
+        this.panel1.Height = 32;
+        this.panel1.Name = "panel1";
+        this.label2.Location = new Point(8, 8);
+        this.label2.Name = "label2";
+        this.label2.Text = "Mode";
+        this.label2.Width = 60;
+        this.modeLocal.Checked = true;
+        this.modeLocal.Location = new Point(80, 6);
+        this.modeLocal.Name = "modeLocal";
+        this.modeLocal.Text = "Local";
+        this.modeLocal.CheckedChanged += new EventHandler(this.mode_CheckedChanged);
+        this.modeGlobal.Location = new Point(190, 6);
+        this.modeGlobal.Name = "modeGlobal";
+        this.modeGlobal.Text = "Global";
+        this.modeGlobal.CheckedChanged += new EventHandler(this.mode_CheckedChanged);
+        // modeLocalPanel: the mail tree and the export folder
+        this.modeLocalPanel.Controls.Add(this.treeViewMail);
+        this.modeLocalPanel.Controls.Add(this.panel3);
+        this.modeLocalPanel.Controls.Add(this.label3);
+        this.modeLocalPanel.Dock = DockStyle.Fill;
+        this.modeLocalPanel.Name = "modeLocalPanel";
+        this.label3.Dock = DockStyle.Top;
+        this.label3.Name = "label3";
+        this.label3.Text = "Folders";
+        this.treeViewMail.Dock = DockStyle.Fill;
+        this.treeViewMail.Name = "treeViewMail";
+        this.panel3.Controls.Add(this.label4);
+        this.panel3.Controls.Add(this.btnLocalBrowse);
+        this.panel3.Dock = DockStyle.Bottom;
+        this.panel3.Height = 32;
+        this.panel3.Name = "panel3";
+        this.label4.Dock = DockStyle.Fill;
+        this.label4.Name = "label4";
+        this.label4.Text = "Export folder";
+        this.label4.TextAlign = ContentAlignment.MiddleLeft;
+        this.btnLocalBrowse.Dock = DockStyle.Right;
+        this.btnLocalBrowse.Name = "btnLocalBrowse";
+        this.btnLocalBrowse.Text = "Browse...";
+        this.btnLocalBrowse.Click += new EventHandler(this.btnLocalBrowse_Click);
+        // modeGlobalPanel: the private domain folder
+        this.modeGlobalPanel.Controls.Add(this.panel2);
+        this.modeGlobalPanel.Controls.Add(this.label5);
+        this.modeGlobalPanel.Dock = DockStyle.Bottom;
+        this.modeGlobalPanel.Enabled = false;
+        this.modeGlobalPanel.Height = 56;
+        this.modeGlobalPanel.Name = "modeGlobalPanel";
+        this.label5.Dock = DockStyle.Top;
+        this.label5.Name = "label5";
+        this.label5.Text = "Private domain";
+        this.panel2.Controls.Add(this.txtPrivateDomain);
+        this.panel2.Controls.Add(this.buttonPrivateDomainBrowse);
+        this.panel2.Dock = DockStyle.Top;
+        this.panel2.Height = 28;
+        this.panel2.Name = "panel2";
+        this.txtPrivateDomain.Dock = DockStyle.Fill;
+        this.txtPrivateDomain.Name = "txtPrivateDomain";
+        this.buttonPrivateDomainBrowse.Dock = DockStyle.Right;
+        this.buttonPrivateDomainBrowse.Name = "buttonPrivateDomainBrowse";
+        this.buttonPrivateDomainBrowse.Text = "Browse...";
+        this.buttonPrivateDomainBrowse.Click += new EventHandler(this.buttonPrivateDomainBrowse_Click);
+        // panel5: the format choice
+        this.panel5.Controls.Add(this.radioButton3);
+        this.panel5.Controls.Add(this.radioButton2);
+        this.panel5.Controls.Add(this.radioButton1);
+        this.panel5.Controls.Add(this.rbModeNildcream);
+        this.panel5.Controls.Add(this.label6);
+        this.panel5.Dock = DockStyle.Bottom;
+        this.panel5.Height = 32;
+        this.panel5.Name = "panel5";
+        this.label6.Location = new Point(8, 8);
+        this.label6.Name = "label6";
+        this.label6.Text = "Format";
+        this.label6.Width = 60;
+        this.rbModeNildcream.Checked = true;
+        this.rbModeNildcream.Location = new Point(80, 6);
+        this.rbModeNildcream.Name = "rbModeNildcream";
+        this.rbModeNildcream.Text = "Csv";
+        this.rbModeNildcream.Width = 70;
+        this.radioButton1.Location = new Point(160, 6);
+        this.radioButton1.Name = "radioButton1";
+        this.radioButton1.Text = "Vcf";
+        this.radioButton1.Width = 70;
+        this.radioButton2.Location = new Point(240, 6);
+        this.radioButton2.Name = "radioButton2";
+        this.radioButton2.Text = "Json";
+        this.radioButton2.Width = 70;
+        this.radioButton3.Location = new Point(320, 6);
+        this.radioButton3.Name = "radioButton3";
+        this.radioButton3.Text = "Txt";
+        this.radioButton3.Width = 70;
+        // progressPanel: the progress bar and status line
+        this.progressPanel.Controls.Add(this.panel13);
+        this.progressPanel.Controls.Add(this.statusLabel);
+        this.progressPanel.Dock = DockStyle.Bottom;
+        this.progressPanel.Height = 48;
+        this.progressPanel.Name = "progressPanel";
+        this.panel13.Controls.Add(this.progressBar);
+        this.panel13.Dock = DockStyle.Fill;
+        this.panel13.Name = "panel13";
+        this.progressBar.Dock = DockStyle.Fill;
+        this.progressBar.Name = "progressBar";
+        this.statusLabel.Dock = DockStyle.Top;
+        this.statusLabel.Name = "statusLabel";
+        this.panel6.Controls.Add(this.label7);
+        this.panel6.Dock = DockStyle.Bottom;
+        this.panel6.Height = 8;
+        this.panel6.Name = "panel6";
+        this.label7.Dock = DockStyle.Fill;
+        this.label7.Name = "label7";
+        // ExportForm
+        this.ClientSize = new Size(520, 460);
+        this.Controls.Add(this.modeLocalPanel);
+        this.Controls.Add(this.modeGlobalPanel);
+        this.Controls.Add(this.panel5);
+        this.Controls.Add(this.progressPanel);
+        this.Controls.Add(this.panel6);
+        this.Controls.Add(this.panel1);
+        this.Name = "ExportForm";
+        this.Text = "Export";
+        this.ResumeLayout(false);
     }
 
     private sealed class ExportSource

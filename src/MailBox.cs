@@ -2,7 +2,7 @@
  * Defines two data holders. MailPart wraps a PackageMetadata entity with text fields, flags, and
  * links to an owning folder, header state and data source. FolderNode links folders into a tree
  * through Parent and Children and keeps each folder's messages. Each member only stores or returns
- * a backing field, except Parts, which substitutes an empty list, and Path, which returns Name.
+ * a backing field, except Parts, which first makes its list, and Path, which returns Name.
  */
 using System.Collections.Generic;
 using System.Net.Security;
@@ -156,13 +156,10 @@ public class MailPart
     {
         get
         {
-            // When _mailList is null, each call builds a new empty list that is not stored, so
-            // anything a caller adds to it is lost; once _mailList is set, every call returns that
-            // same list.
+            // The first call makes and keeps the list, so every call returns that same list.
             if (this._mailList == null)
-                return new List<ResourceItem>();
-            else
-                return this._mailList;
+                this._mailList = new List<ResourceItem>();
+            return this._mailList;
         }
     }
 }
@@ -223,7 +220,7 @@ public class FolderNode
         set { _parent = value; }
     }
 
-    private List<FolderNode> _children;
+    private List<FolderNode> _children = new List<FolderNode>();
 
     /// <summary>
     /// The setter is private, but the list itself is exposed, so outside code can still add and
@@ -235,7 +232,7 @@ public class FolderNode
         private set { _children = value; }
     }
 
-    private List<PackageMetadata> _mimeMessages;
+    private List<PackageMetadata> _mimeMessages = new List<PackageMetadata>();
 
     public List<PackageMetadata> Messages
     {

@@ -1,8 +1,8 @@
 /*
  * Defines UserSettings, a static holder for one DefaultFolder string, and MessageRow, a
  * UserControl that stores one message's header fields as strings plus unread, flagged and checked
- * flags. MessageRow's properties only keep values; nothing in the class copies them into its
- * labels or panel, so setting one does not change what the control shows.
+ * flags. Sender, Subject, Date and Size also show their values in label1 to label4 on the row's
+ * panel; the other properties only keep their values.
  */
 using System.ComponentModel;
 using System.Drawing;
@@ -62,6 +62,49 @@ public class MessageRow : UserControl
 
     private Label label4;
 
+    public MessageRow()
+    {
+        InitializeComponent();
+    }
+
+    private void InitializeComponent()
+    {
+        this.components = new Container();
+        this.panel1 = new Panel();
+        this.label1 = new Label();
+        this.label2 = new Label();
+        this.label3 = new Label();
+        this.label4 = new Label();
+        this.panel1.SuspendLayout();
+        this.SuspendLayout();
+        this.panel1.Controls.Add(this.label2);
+        this.panel1.Controls.Add(this.label3);
+        this.panel1.Controls.Add(this.label4);
+        this.panel1.Controls.Add(this.label1);
+        this.panel1.Dock = DockStyle.Fill;
+        this.panel1.Name = "panel1";
+        this.label1.Dock = DockStyle.Left;
+        this.label1.Name = "label1";
+        this.label1.TextAlign = ContentAlignment.MiddleLeft;
+        this.label1.Width = 160;
+        this.label2.Dock = DockStyle.Fill;
+        this.label2.Name = "label2";
+        this.label2.TextAlign = ContentAlignment.MiddleLeft;
+        this.label3.Dock = DockStyle.Right;
+        this.label3.Name = "label3";
+        this.label3.TextAlign = ContentAlignment.MiddleLeft;
+        this.label3.Width = 130;
+        this.label4.Dock = DockStyle.Right;
+        this.label4.Name = "label4";
+        this.label4.TextAlign = ContentAlignment.MiddleRight;
+        this.label4.Width = 70;
+        this.Controls.Add(this.panel1);
+        this.Name = "MessageRow";
+        base.Size = new System.Drawing.Size(500, 28);
+        this.panel1.ResumeLayout(false);
+        this.ResumeLayout(false);
+    }
+
     public string RowKey
     {
         get { return cRowKey; }
@@ -88,14 +131,14 @@ public class MessageRow : UserControl
     public string Sender
     {
         get { return cSender; }
-        set { cSender = value; }
+        set { cSender = value; label1.Text = value; }
     }
 
     [System.ComponentModel.Category("Custom Props")]
     public string Subject
     {
         get { return cSubject; }
-        set { cSubject = value; }
+        set { cSubject = value; label2.Text = value; }
     }
 
     /// <summary>
@@ -106,7 +149,7 @@ public class MessageRow : UserControl
     public string Date
     {
         get { return cDate; }
-        set { cDate = value; }
+        set { cDate = value; label3.Text = value; }
     }
 
     /// <summary>
@@ -117,7 +160,7 @@ public class MessageRow : UserControl
     public new string Size
     {
         get { return cSize; }
-        set { cSize = value; }
+        set { cSize = value; label4.Text = value; }
     }
 
     [System.ComponentModel.Category("Custom Props")]
