@@ -12,78 +12,74 @@ using MimeKit;
 
 public class MailPart
 {
-    private List<ResourceItem> _mailList;
+    private List<ResourceItem> _parts;
 
 
-    private PackageMetadata _mimeMessage;
+    private PackageMetadata _entity;
 
     public PackageMetadata Entity
     {
-        get { return _mimeMessage; }
-        set { _mimeMessage = value; }
+        get { return _entity; }
+        set { _entity = value; }
     }
 
 
-    private ValueHolder<Reference> _previewState;
+    private ValueHolder<Reference> _items;
 
     internal ValueHolder<Reference> Items
     {
-        get { return _previewState; }
-        set { _previewState = value; }
+        get { return _items; }
+        set { _items = value; }
     }
 
-    private string _outputPath;
+    private string _subject;
 
-    /// <summary>
-    /// Subject, Sender, Recipient, Text, Content and Depth keep their values in fields whose names
-    /// differ from the property names, so inside this class trace the field, not the property.
-    /// </summary>
     public string Subject
     {
-        get { return _outputPath; }
-        set { _outputPath = value; }
+        get { return _subject; }
+        set { _subject = value; }
     }
 
-    private string _inputFile;
+    private string _sender;
 
     public string Sender
     {
-        get { return _inputFile; }
-        set { _inputFile = value; }
+        get { return _sender; }
+        set { _sender = value; }
     }
 
 
-    private string _selectedMessage;
+    private string _recipient;
 
     public string Recipient
     {
-        get { return _selectedMessage; }
-        set { _selectedMessage = value; }
+        get { return _recipient; }
+        set { _recipient = value; }
     }
 
 
-    private FolderRef _viewState;
+    private FolderRef _owner;
 
     internal FolderRef Owner
     {
-        get { return _viewState; }
-        set { _viewState = value; }
+        get { return _owner; }
+        set { _owner = value; }
     }
 
-    private string _lastFilterText;
+    private string _text;
 
     public string Text
     {
-        get { return _lastFilterText; }
-        set { _lastFilterText = value; }
+        get { return _text; }
+        set { _text = value; }
     }
 
-    private string _lastMessageId;
+    private string _content;
 
     public string Content
     {
-        get { return _lastMessageId; }
-        set { _lastMessageId = value; }
+        get { return _content; }
+        set { _content = value; }
     }
 
     public bool IsLoaded { get; set; }
@@ -95,36 +91,36 @@ public class MailPart
     /// </summary>
     public string Summary { get; }
 
-    private int _zoomPrecent;
+    private int _depth;
 
     public int Depth
     {
-        get { return _zoomPrecent; }
-        set { _zoomPrecent = value; }
+        get { return _depth; }
+        set { _depth = value; }
     }
 
-    private Header _storedPage;
+    private Header _state;
 
     internal Header State
     {
-        get { return _storedPage; }
-        set { _storedPage = value; }
+        get { return _state; }
+        set { _state = value; }
     }
 
-    private DataSource _previewKind;
+    private DataSource _source;
 
     internal DataSource Source
     {
-        get { return _previewKind; }
-        set { _previewKind = value; }
+        get { return _source; }
+        set { _source = value; }
     }
 
-    private object _messageBitmap;
+    private object _tag;
 
     internal object Tag
     {
-        get { return _messageBitmap; }
-        set { _messageBitmap = value; }
+        get { return _tag; }
+        set { _tag = value; }
     }
 
 
@@ -157,55 +153,55 @@ public class MailPart
         get
         {
             // The first call makes and keeps the list, so every call returns that same list.
-            if (this._mailList == null)
-                this._mailList = new List<ResourceItem>();
-            return this._mailList;
+            if (this._parts == null)
+                this._parts = new List<ResourceItem>();
+            return this._parts;
         }
     }
 }
 
 public class FolderNode
 {
-    private MailStore _metadata;
+    private MailStore _store;
 
     public MailStore Store
     {
-        get { return _metadata; }
-        set { _metadata = value; }
+        get { return _store; }
+        set { _store = value; }
     }
 
 
-    private string _mergedText;
+    private string _name;
 
     public string Name
     {
-        get { return _mergedText; }
-        set { _mergedText = value; }
+        get { return _name; }
+        set { _name = value; }
     }
 
 
-    private uint _nodeHash;
+    private uint _uid;
 
     public uint Uid
     {
-        get { return _nodeHash; }
-        set { _nodeHash = value; }
+        get { return _uid; }
+        set { _uid = value; }
     }
 
-    private bool _restore;
+    private bool _isFlagged;
 
     public bool IsFlagged
     {
-        get { return _restore; }
-        set { _restore = value; }
+        get { return _isFlagged; }
+        set { _isFlagged = value; }
     }
 
-    private Header _xmp;
+    private Header _state;
 
     internal Header State
     {
-        get { return _xmp; }
-        set { _xmp = value; }
+        get { return _state; }
+        set { _state = value; }
     }
 
     private FolderNode _parent;
@@ -232,12 +228,12 @@ public class FolderNode
         private set { _children = value; }
     }
 
-    private List<PackageMetadata> _mimeMessages = new List<PackageMetadata>();
+    private List<PackageMetadata> _messages = new List<PackageMetadata>();
 
     public List<PackageMetadata> Messages
     {
-        get { return _mimeMessages; }
-        private set { _mimeMessages = value; }
+        get { return _messages; }
+        private set { _messages = value; }
     }
 
     public string Path
