@@ -36,11 +36,7 @@ public class ExportForm : Form
     private bool _fromSearch;
     private bool _isTreeBuilding;
     private TreeView _mainTreeView;
-    /// <summary>
-    /// keyToUse backs ExportPath, so inside the form the path is read and written under this field
-    /// name.
-    /// </summary>
-    private string keyToUse;
+    private string _exportPath;
     private IContainer components;
     private RadioButton modeGlobal;
     private Panel modeLocalPanel;
@@ -81,8 +77,8 @@ public class ExportForm : Form
     }
     public string ExportPath
     {
-        get { return keyToUse; }
-        set { keyToUse = value; }
+        get { return _exportPath; }
+        set { _exportPath = value; }
     }
 
     public ExportForm()
