@@ -45,10 +45,6 @@ internal class FolderRef
 {
 }
 
-internal class Header
-{
-}
-
 internal class DataSource
 {
 }
