@@ -5,7 +5,6 @@
  * a backing field, except Parts, which first makes its list, and Path, which returns Name.
  */
 using System.Collections.Generic;
-using System.Net.Security;
 using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 using MimeKit;

@@ -21,7 +21,7 @@ using System.Windows.Forms;
 using MimeKit;
 using Timer = System.Windows.Forms.Timer;
 
-public class MainForm : Form, IDisposable
+public class MainForm : Form
 {
     /// <summary>
     /// 2147483648 is 0x80000000. OR-ed with EsSystemRequired it gives 0x80000001, a request that
